@@ -61,6 +61,8 @@ namespace CReplacer
         public static void ReplaceFileText(string file, string start, string end)
         {
             string fileText = File.ReadAllText(file);
+            if (!fileText.Contains(start))
+                return;
             fileText = fileText.Replace(start, end);
             File.WriteAllText(file, fileText);
         }

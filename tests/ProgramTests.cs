@@ -24,6 +24,7 @@ namespace CReplacer.Tests
             var dir = Directory.CreateTempSubdirectory().FullName;
             File.WriteAllText(Path.Combine(dir, "a.txt"), "foo bar foo");
             File.WriteAllText(Path.Combine(dir, "b.txt"), "xfoo");
+            File.WriteAllBytes(Path.Combine(dir, "c.bin"), new byte[] { 0xE9 });
             Directory.CreateDirectory(Path.Combine(dir, "sub"));
             File.WriteAllText(Path.Combine(dir, "sub", "c.txt"), "foo");
             return dir;
@@ -37,6 +38,7 @@ namespace CReplacer.Tests
             Assert.Equal("baz bar baz", File.ReadAllText(Path.Combine(dir, "a.txt")));
             Assert.Equal("xbaz", File.ReadAllText(Path.Combine(dir, "b.txt")));
             Assert.Equal("foo", File.ReadAllText(Path.Combine(dir, "sub", "c.txt")));
+            Assert.Equal(new byte[] { 0xE9 }, File.ReadAllBytes(Path.Combine(dir, "c.bin")));
             Assert.EndsWith("DONE (Press enter to exit)", output.TrimEnd());
         }
 
