@@ -58,12 +58,12 @@ namespace CReplacer
             Console.WriteLine("DONE (Press enter to exit)");
             Console.ReadLine();
         }
-        public static void ReplaceFileText(string file, string start, string end)
+        public static void ReplaceFileText(string file, string oldText, string newText)
         {
             string fileText = File.ReadAllText(file);
-            if (!fileText.Contains(start))
+            if (!fileText.Contains(oldText))
                 return;
-            fileText = fileText.Replace(start, end);
+            fileText = fileText.Replace(oldText, newText);
             File.WriteAllText(file, fileText);
         }
     }
