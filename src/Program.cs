@@ -13,9 +13,9 @@ namespace CReplacer
             Settings(1);
         }
 
-        public static void Settings(int sp)
+        public static void Settings(int step)
         {
-            if (sp == 1)
+            if (step == 1)
             {
                 Console.WriteLine("Enter Directory that you have files in");
                 dirin = Console.ReadLine();
@@ -28,7 +28,7 @@ namespace CReplacer
                     Settings(1);
                 }
             }
-            else if (sp == 2)
+            else if (step == 2)
             {
                 Console.WriteLine("Enter text to find");
                 ttf = Console.ReadLine();
@@ -41,7 +41,7 @@ namespace CReplacer
                 else
                     Settings(3);
             }
-            else if (sp == 3)
+            else if (step == 3)
             {
                 Console.WriteLine("Enter text to replace the found text");
                 ttr = Console.ReadLine();
